@@ -11,7 +11,7 @@ namespace Skype.Azure.ConfigReader.AzureConfigurationProvider
         public void GetStringReadsSettingsOrThrows()
         {
             RoleEnvironment.Update(("A", "1"), ("B", "2"));
-            var provider = new AzureConfigurationProvider(null);
+            using var provider = new AzureConfigurationProvider(null);
             Assert.Equal("1", provider.GetString("A"));
             Assert.Equal("2", provider.GetString("B"));
             Assert.Throws<ArgumentException>(() => provider.GetString(""));
