@@ -63,9 +63,9 @@ namespace Skype.Azure.ConfigReader.AzureConfigurationProvider
         {
             logger.Info(nameof(OnRoleEnvironmentChanging));
 
-            var changed = this.Changing;
+            var changing = this.Changing;
 
-            if (changed == null)
+            if (changing == null)
             {
                 return;
             }
@@ -77,7 +77,7 @@ namespace Skype.Azure.ConfigReader.AzureConfigurationProvider
             if (changedSettings.Any())
             {
                 var eventArgs = new ConfigurationChangingEventArgs(changedSettings, roleEventArgs.Cancel);
-                changed(this, eventArgs);
+                changing(this, eventArgs);
                 roleEventArgs.Cancel = eventArgs.NeedRestart;
                 logger.Info($"{nameof(eventArgs.NeedRestart)}={eventArgs.NeedRestart}");
             }
